@@ -195,10 +195,6 @@ namespace SqlServer
             {
                 string name = Encoding.Unicode.GetString(message, position + 1, message[position] * 2);
                 position += 1 + message[position] * 2 + 1;
-                if (message[position] != 0xE7)
-                {
-                    return this.Error(50000, "This stand-in takes NVARCHAR parameters alone.");
-                }
                 int length = BitConverter.ToUInt16(message, position + 8);
                 string value = Encoding.Unicode.GetString(message, position + 10, length == 0xFFFF ? 0 : length);
                 position += 10 + (length == 0xFFFF ? 0 : length);
