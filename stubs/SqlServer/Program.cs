@@ -16,6 +16,8 @@ namespace SqlServer
     {
         private const string BackupStatement = "BACKUP DATABASE @database TO DISK = @disk";
 
+        private const string OtherStatement = "This stand-in runs " + BackupStatement + " alone.";
+
         private string dataFolder;
 
         private NetworkStream stream;
@@ -61,7 +63,7 @@ namespace SqlServer
                     }
                     else
                     {
-                        this.Send(this.Error(50000, "This stand-in runs " + BackupStatement + " alone."));
+                        this.Send(this.Error(50000, OtherStatement));
                     }
                 }
             }
@@ -196,14 +198,19 @@ namespace SqlServer
                 string name = Encoding.Unicode.GetString(message, position + 1, message[position] * 2);
                 position += 1 + message[position] * 2 + 1;
                 int length = BitConverter.ToUInt16(message, position + 8);
-                string value = Encoding.Unicode.GetString(message, position + 10, length == 0xFFFF ? 0 : length);
-                position += 10 + (length == 0xFFFF ? 0 : length);
+                if (length == 0xFFFF)
+                {
+                    // NULL
+                    length = 0;
+                }
+                string value = Encoding.Unicode.GetString(message, position + 10, length);
+                position += 10 + length;
                 values.Add(value);
                 parameters[name] = value;
             }
             if (values.Count == 0 || values[0].Trim() != BackupStatement)
             {
-                return this.Error(50000, "This stand-in runs " + BackupStatement + " alone.");
+                return this.Error(50000, OtherStatement);
             }
             string database = parameters["@database"];
             string file = Path.Combine(this.dataFolder, database + ".mdf");
