@@ -28,13 +28,15 @@ namespace AutoBackup
             this.InitializeComponent();
             this.timer = new System.Timers.Timer();
             // 60 000 ms gives one check per minute, which matches the minute resolution of the
-            // HH:mm comparison below.
+            // HH:mm comparison below. Each tick then sets the next one to second 30 of the coming
+            // minute, so drift never lets a tick skip over a minute.
             this.timer.Interval = 60000.0;
             this.timer.Elapsed += new ElapsedEventHandler(this.Timer_Elapsed);
         }
 
         private void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            this.timer.Interval = 90000.0 - DateTime.Now.TimeOfDay.TotalMilliseconds % 60000.0;
             // Program.time holds the picker's "HH:mm" text, so a match happens in only one minute
             // of the day. An empty or unparseable time never matches, and nothing runs.
             if (DateTime.Now.ToString("HH:mm") == Program.time)
@@ -398,6 +400,8 @@ namespace AutoBackup
                     }
                 }
                 base.Invoke(new FmMain.DelegateAddProgressBar(this.addProgressBar));
+                sqlCommand.Dispose();
+                sqlConnection.Dispose();
                 // The zip goes beside the folder rather than into it, so the archive is not among
                 // the files being read. CreateFromDirectory throws if a zip of that name already
                 // exists, and that lands in the outer catch.

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -30,6 +32,22 @@ namespace AutoBackup.Tests
             Assert.Equal("Shop", this.form.Controls.Find("txtDatabase1", true)[0].Text);
             Assert.Equal("Hr", this.form.Controls.Find("txtDatabase6", true)[0].Text);
             Assert.Equal(this.time, this.form.Controls.Find("dateTime", true)[0].Text);
+        }
+
+        [Fact]
+        public void EachTickSetsTheNextToTheMiddleOfTheComingMinute()
+        {
+            // Away from second 30, where a tick left a minute on would land as well.
+            if (DateTime.Now.Second >= 28 && DateTime.Now.Second <= 33)
+            {
+                Thread.Sleep(7000);
+            }
+            Program.time = this.time;
+
+            typeof(FmMain).GetMethod("Timer_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this.form, new object[] { null, null });
+
+            System.Timers.Timer timer = (System.Timers.Timer)typeof(FmMain).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.form);
+            Assert.InRange(DateTime.Now.AddMilliseconds(timer.Interval).Second, 29, 31);
         }
 
         [Fact]
