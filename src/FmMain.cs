@@ -53,7 +53,7 @@ namespace AutoBackup
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FmMain_Load(object sender, EventArgs e)
         {
             this.loadConfig();
             this.timer.Start();
