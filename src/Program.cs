@@ -43,15 +43,12 @@ namespace AutoBackup
         private static bool AppAlreadyRunning()
         {
             Process currentProcess = Process.GetCurrentProcess();
-            Process[] processes = Process.GetProcesses();
-            int num = 0;
-            while (num < processes.Length)
+            foreach (Process process in Process.GetProcesses())
             {
-                if (processes[num].Id != currentProcess.Id && processes[num].ProcessName == currentProcess.ProcessName)
+                if (process.Id != currentProcess.Id && process.ProcessName == currentProcess.ProcessName)
                 {
                     return true;
                 }
-                num++;
             }
             return false;
         }

@@ -34,44 +34,43 @@ namespace AutoBackup
         {
             try
             {
-                string[] array = Utils.ReadText(Application.StartupPath + "\\Config.ini").Split(new string[]
+                string[] lines = Utils.ReadText(Application.StartupPath + "\\Config.ini").Split(new string[]
                 {
                     Environment.NewLine
                 }, StringSplitOptions.RemoveEmptyEntries);
                 // A tag is matched anywhere in the line. Unknown lines are skipped, and a repeated
                 // key keeps its last value.
-                for (int i = 0; i < array.Length; i++)
+                foreach (string line in lines)
                 {
-                    string text = array[i];
-                    if (text.IndexOf("[database1]") != -1)
+                    if (line.IndexOf("[database1]") != -1)
                     {
                         // The value is everything after the first ']', so a value may itself
                         // contain ']'. Surrounding spaces are kept.
-                        Program.database1 = text.Substring(text.IndexOf("]") + 1);
+                        Program.database1 = line.Substring(line.IndexOf("]") + 1);
                     }
-                    else if (text.IndexOf("[database2]") != -1)
+                    else if (line.IndexOf("[database2]") != -1)
                     {
-                        Program.database2 = text.Substring(text.IndexOf("]") + 1);
+                        Program.database2 = line.Substring(line.IndexOf("]") + 1);
                     }
-                    else if (text.IndexOf("[database3]") != -1)
+                    else if (line.IndexOf("[database3]") != -1)
                     {
-                        Program.database3 = text.Substring(text.IndexOf("]") + 1);
+                        Program.database3 = line.Substring(line.IndexOf("]") + 1);
                     }
-                    else if (text.IndexOf("[database4]") != -1)
+                    else if (line.IndexOf("[database4]") != -1)
                     {
-                        Program.database4 = text.Substring(text.IndexOf("]") + 1);
+                        Program.database4 = line.Substring(line.IndexOf("]") + 1);
                     }
-                    else if (text.IndexOf("[database5]") != -1)
+                    else if (line.IndexOf("[database5]") != -1)
                     {
-                        Program.database5 = text.Substring(text.IndexOf("]") + 1);
+                        Program.database5 = line.Substring(line.IndexOf("]") + 1);
                     }
-                    else if (text.IndexOf("[database6]") != -1)
+                    else if (line.IndexOf("[database6]") != -1)
                     {
-                        Program.database6 = text.Substring(text.IndexOf("]") + 1);
+                        Program.database6 = line.Substring(line.IndexOf("]") + 1);
                     }
-                    else if (text.IndexOf("[time]") != -1)
+                    else if (line.IndexOf("[time]") != -1)
                     {
-                        Program.time = text.Substring(text.IndexOf("]") + 1);
+                        Program.time = line.Substring(line.IndexOf("]") + 1);
                     }
                 }
             }
