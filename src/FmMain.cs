@@ -208,8 +208,8 @@ namespace AutoBackup
                 sqlCommand.CommandTimeout = 0;
                 sqlCommand.Connection = sqlConnection;
                 // The same stamp names the folder and, later, the zip beside it.
-                string text = DateTime.Now.ToString("yyyy_MM_dd_HH_mm");
-                this.path = Application.StartupPath + "\\Backup\\" + text + "\\";
+                string stamp = DateTime.Now.ToString("yyyy_MM_dd_HH_mm");
+                this.path = Application.StartupPath + "\\Backup\\" + stamp + "\\";
                 // One step per slot, taken even when the slot is empty, plus one more before
                 // zipping.
                 base.Invoke(new FmMain.DelegateAddProgressBar(this.addProgressBar));
@@ -270,12 +270,12 @@ namespace AutoBackup
                             "备份成功"
                         });
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
                         base.Invoke(new FmMain.DelegateSetLabel(this.setInfo), new object[]
                         {
                             2,
-                            ex2.Message
+                            ex.Message
                         });
                     }
                 }
@@ -300,12 +300,12 @@ namespace AutoBackup
                             "备份成功"
                         });
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
                         base.Invoke(new FmMain.DelegateSetLabel(this.setInfo), new object[]
                         {
                             3,
-                            ex3.Message
+                            ex.Message
                         });
                     }
                 }
@@ -330,12 +330,12 @@ namespace AutoBackup
                             "备份成功"
                         });
                     }
-                    catch (Exception ex4)
+                    catch (Exception ex)
                     {
                         base.Invoke(new FmMain.DelegateSetLabel(this.setInfo), new object[]
                         {
                             4,
-                            ex4.Message
+                            ex.Message
                         });
                     }
                 }
@@ -360,12 +360,12 @@ namespace AutoBackup
                             "备份成功"
                         });
                     }
-                    catch (Exception ex5)
+                    catch (Exception ex)
                     {
                         base.Invoke(new FmMain.DelegateSetLabel(this.setInfo), new object[]
                         {
                             5,
-                            ex5.Message
+                            ex.Message
                         });
                     }
                 }
@@ -390,12 +390,12 @@ namespace AutoBackup
                             "备份成功"
                         });
                     }
-                    catch (Exception ex6)
+                    catch (Exception ex)
                     {
                         base.Invoke(new FmMain.DelegateSetLabel(this.setInfo), new object[]
                         {
                             6,
-                            ex6.Message
+                            ex.Message
                         });
                     }
                 }
@@ -405,10 +405,10 @@ namespace AutoBackup
                 // The zip goes beside the folder rather than into it, so the archive is not among
                 // the files being read. CreateFromDirectory throws if a zip of that name already
                 // exists, and that lands in the outer catch.
-                this.zip(this.path, Application.StartupPath + "\\Backup\\" + text + ".zip");
+                this.zip(this.path, Application.StartupPath + "\\Backup\\" + stamp + ".zip");
                 base.Invoke(new FmMain.DelegateEndThread(this.endThread));
             }
-            catch (Exception ex7)
+            catch (Exception ex)
             {
                 // Any failure outside the per-slot handlers, such as folder creation, connection
                 // or zip, still re-enables the form, and its message goes to the status strip.
@@ -416,7 +416,7 @@ namespace AutoBackup
                 base.Invoke(new FmMain.DelegateSetLabel(this.setInfo), new object[]
                 {
                     0,
-                    ex7.Message
+                    ex.Message
                 });
             }
         }
